@@ -1,0 +1,134 @@
+using System;
+using System.Runtime.InteropServices;
+
+ /// <summary>
+ /// Event kinds raised by the native player; each arrives with a 32-bit value whose meaning depends
+ /// on the kind.
+ /// </summary>
+ public
+  enum LordaVioEventType
+{
+    PlaybackStarted,
+    PlaybackStopped,
+    PlaybackPaused,
+    PlaybackCompleted,
+    PlaybackProgress,
+    AudioSessionDeviceRemoved
+};
+ public
+  delegate void LordaVioEventDelegate(LordaVioEventType  eventType, UInt32 uEventData);
+
+internal partial class PlayerWindowHandle : IDisposable
+{
+    /// <summary>
+    /// Native window object; every LordaVio call reaches the player through this pointer.
+    /// </summary>
+    private unsafe CPlayerWnd* m_pWnd;
+
+    public static unsafe CPlayerWnd* GetWindow(PlayerWindowHandle handle)
+    {
+        return handle.m_pWnd;
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+}
+
+   public
+  class LordaVio: IDisposable
+{
+    private readonly PlayerWindowHandle m_PlayerWnd;
+
+    /// <summary>
+    /// Returns true only when the native Init returns zero; any nonzero result is reported as
+    /// false.
+    /// </summary>
+    public unsafe bool Init(IntPtr  parentWindowHandle, int nvideoX, int nVideoY, int nVideoWidth, int nVideoHeight)
+	{
+				int nRet;
+				nRet = (int)PlayerWindowHandle.GetWindow(m_PlayerWnd)->Init(((HWND__*)(parentWindowHandle.ToPointer())),nvideoX,nVideoY,nVideoWidth,nVideoHeight);
+				if(nRet!=0) 
+					return false;
+
+				return true;
+	}
+    public unsafe void RegisterCallback(LordaVioEventDelegate eventCallback)
+	{
+		// The listener slot holds a pointer that is read as a GCHandle, so the slot must already
+		// own an allocated handle before this runs.
+		CallbackSlot* pListener = &PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pListener;
+		GCHandle cbHandle = (GCHandle)new IntPtr(*(void**)pListener);
+		// Replacing the handle target swaps the callback without reallocating; the delegate stays
+		// reachable through the handle, so it is not collected while registered.
+		cbHandle.Target = eventCallback;
+	}
+	public unsafe bool Play()
+	{
+		// The player is absent until the native side creates it, so every control call returns
+		// false rather than dereferencing null.
+		if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer!=null)
+		{
+			if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer->Play()==0)
+				return true;
+		}
+		return false;
+	}
+
+	public unsafe bool Stop()
+	{
+		if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer!=null)
+		{
+			if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer->Stop()==0)
+				return true;
+		}
+		return false;
+	}
+
+    public unsafe bool Pause()
+	{
+		if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer!=null)
+		{
+			if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer->Pause()==0)
+				return true;
+		}
+		return false;
+	}	
+
+	/// <summary>
+	/// Position is whole seconds; success means the native call returned zero.
+	/// </summary>
+	public unsafe bool SetPosition(UInt32 uPositionInSec)
+	{
+		if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer!=null)
+		{
+			if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->m_pPlayer->SetPosition(uPositionInSec)==0)
+				return true;
+		}
+		return false;
+	}
+
+    public void NoOperation()
+    {
+    }
+
+    /// <summary>
+    /// Only the managed path disposes the window handle; no finalizer is declared here.
+    /// </summary>
+    protected virtual void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            ((IDisposable)m_PlayerWnd).Dispose();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+
+};

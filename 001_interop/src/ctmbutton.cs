@@ -25,6 +25,16 @@ internal partial class PlayerWindowHandle : IDisposable
     /// </summary>
     private unsafe CPlayerWnd* m_pWnd;
 
+    /// <summary>
+    /// The window lives in unmanaged memory so pointers into it never move; its listener slot owns
+    /// an allocated handle with no target until RegisterCallback sets one.
+    /// </summary>
+    public unsafe PlayerWindowHandle()
+    {
+        m_pWnd = (CPlayerWnd*)NativeMemory.AllocZeroed((nuint)sizeof(CPlayerWnd));
+        m_pWnd->m_pListener.m_hCallback = GCHandle.Alloc(null);
+    }
+
     public static unsafe CPlayerWnd* GetWindow(PlayerWindowHandle handle)
     {
         return handle.m_pWnd;
@@ -35,12 +45,55 @@ internal partial class PlayerWindowHandle : IDisposable
         Dispose(true);
         GC.SuppressFinalize(this);
     }
+
+    /// <summary>
+    /// Frees the handle, the player and the window once; the pointer is cleared so a second call
+    /// does nothing.
+    /// </summary>
+    protected virtual unsafe void Dispose(bool disposing)
+    {
+        if (m_pWnd != null)
+        {
+            m_pWnd->m_pListener.m_hCallback.Free();
+            NativeMemory.Free(m_pWnd->m_pPlayer);
+            NativeMemory.Free(m_pWnd);
+            m_pWnd = null;
+        }
+    }
+
+    ~PlayerWindowHandle()
+    {
+        Dispose(false);
+    }
+}
+
+/// <summary>
+/// Listener slot of the native window; the player raises its events through it.
+/// </summary>
+internal struct CallbackSlot
+{
+    /// <summary>
+    /// Must stay the first field: RegisterCallback reads it as a pointer.
+    /// </summary>
+    public GCHandle m_hCallback;
+
+    public void OnEvent(LordaVioEventType eventType, UInt32 uEventData)
+    {
+        LordaVioEventDelegate eventCallback = (LordaVioEventDelegate)m_hCallback.Target;
+        if (eventCallback != null)
+            eventCallback(eventType, uEventData);
+    }
 }
 
    public
   class LordaVio: IDisposable
 {
     private readonly PlayerWindowHandle m_PlayerWnd;
+
+    public LordaVio()
+    {
+        m_PlayerWnd = new PlayerWindowHandle();
+    }
 
     /// <summary>
     /// Returns true only when the native Init returns zero; any nonzero result is reported as

@@ -39,8 +39,8 @@ namespace msclr.interop
 
         private void DisposeCleanUpList()
         {
-            // Items that are not IDisposable are skipped; the list is not cleared, so a second
-            // Dispose disposes the items again.
+            // Items that are not IDisposable are skipped; the list is cleared, so a second Dispose
+            // releases nothing.
             foreach (object item in _clean_up_list)
             {
                 IDisposable disposable = item as IDisposable;
@@ -49,6 +49,7 @@ namespace msclr.interop
                     disposable.Dispose();
                 }
             }
+            _clean_up_list.Clear();
         }
 
         protected virtual void Dispose(bool disposing)
@@ -70,6 +71,27 @@ namespace msclr.interop
             public MarshalHelper()
             {
             }
+
+            /// <summary>
+            /// The copy joins the clean-up list; a null string gives a null pointer.
+            /// </summary>
+            public static unsafe char* marshal_as(string _from_object, LinkedList<object> _clean_up_list)
+            {
+                char* _ret = null;
+                _clean_up_list.AddLast(new UnmanagedUnicodeString(&_ret, _from_object));
+                return _ret;
+            }
+        }
+    }
+
+    internal static class NativeMethods
+    {
+        /// <summary>
+        /// Native delete of a buffer from the global heap.
+        /// </summary>
+        public static unsafe void Delete(void* _ptr)
+        {
+            Marshal.FreeHGlobal((IntPtr)_ptr);
         }
     }
 

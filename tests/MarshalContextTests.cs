@@ -13,5 +13,10 @@ public class MarshalContextTests
         Assert.True(context.MarshalFromString(null) == null);
         context.Dispose();
         context.Dispose();
+
+        char* pNode = null;
+        UnmanagedUnicodeString node = new UnmanagedUnicodeString(&pNode, "Grüße");
+        node.Dispose();
+        node.Dispose();
     }
 }

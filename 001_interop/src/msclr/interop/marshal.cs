@@ -101,13 +101,14 @@ namespace msclr.interop
 
         /// <summary>
         /// Dispose and finalize release the same way; the null check covers a pointer that was
-        /// never assigned.
+        /// never assigned or was already released.
         /// </summary>
         private unsafe void ReleaseOnDispose()
         {
             if (_ptr != null)
             {
                 NativeMethods.Delete((void*)_ptr);
+                _ptr = null;
             }
         }
 
@@ -160,10 +161,11 @@ namespace msclr.interop
         private void ReleaseOnDispose()
         {
             // IntPtr.Zero means nothing was allocated, which StringToHGlobalUni returns for a null
-            // string.
+            // string, or that a first Dispose already released it.
             if (_ip != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(_ip);
+                _ip = IntPtr.Zero;
             }
         }
 

@@ -101,9 +101,7 @@ internal struct CallbackSlot
     /// </summary>
     public unsafe bool Init(IntPtr  parentWindowHandle, int nvideoX, int nVideoY, int nVideoWidth, int nVideoHeight)
 	{
-				int nRet;
-				nRet = (int)PlayerWindowHandle.GetWindow(m_PlayerWnd)->Init(((HWND__*)(parentWindowHandle.ToPointer())),nvideoX,nVideoY,nVideoWidth,nVideoHeight);
-				if(nRet!=0) 
+				if(PlayerWindowHandle.GetWindow(m_PlayerWnd)->Init((HWND__*)parentWindowHandle.ToPointer(),nvideoX,nVideoY,nVideoWidth,nVideoHeight)!=0)
 					return false;
 
 				return true;
@@ -174,7 +172,7 @@ internal struct CallbackSlot
     {
         if (disposing)
         {
-            ((IDisposable)m_PlayerWnd).Dispose();
+            m_PlayerWnd.Dispose();
         }
     }
 

@@ -107,7 +107,7 @@ namespace msclr.interop
         {
             if (_ptr != null)
             {
-                NativeMethods.Delete((void*)_ptr);
+                NativeMethods.Delete(_ptr);
                 _ptr = null;
             }
         }
@@ -116,7 +116,7 @@ namespace msclr.interop
         {
             if (_ptr != null)
             {
-                NativeMethods.Delete((void*)_ptr);
+                NativeMethods.Delete(_ptr);
             }
         }
 
